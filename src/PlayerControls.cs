@@ -198,7 +198,7 @@ public class PlayerControls : MonoBehaviour
     private void SelectStore()
     {
         // If press E over the part of Holostore with tag 'Select'
-        if (Input.GetKey(KeyCode.E) && _hitInfo.collider.CompareTag("Select"))
+        if (Input.GetKeyDown(KeyCode.E) && _hitInfo.collider.CompareTag("Select"))
         {
             // Check if item selected is not Buy
             if (_hitInfo.transform.name != "Buy")

@@ -111,7 +111,7 @@ public class GameTests
     {
         GoToStore();
         Sounds();
-        Play("E");
+        Play("E 3");
         Assert.Equal(("Validate", 1f, 0), Sounds().Single());
         Assert.Equal(2, Products.Length);
         BuySphere();
